@@ -98,7 +98,11 @@ namespace GarlaTix
             GotFocus += ComboBoxEx_GotFocus;
             LostFocus += CbEx_LostFocus;
             Enter += CbEx_Enter;
-            // The list holds weak references, so it does not keep a control alive.
+            // The list holds weak references, so it does not keep a control alive, and the
+            // references to collected controls are dropped before each new one is added.
+            for (int i = __ENCList.Count - 1; i >= 0; i--)
+                if (!((WeakReference)__ENCList[i]).IsAlive)
+                    __ENCList.RemoveAt(i);
             __ENCList.Add(new WeakReference(this));
 
             mblnEnabled = true;
@@ -170,12 +174,25 @@ namespace GarlaTix
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            // When disabled, Up, Down and Delete are swallowed so the selection cannot change or
-            // be cleared. Other keys still pass here, and OnKeyPress blocks typed characters.
-            if ((!mblnEnabled && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.Delete)))
+            // When disabled, Up, Down, Page Up, Page Down, Home, End and Delete are swallowed so the
+            // selection cannot change or be cleared. Other keys still pass here, and OnKeyPress
+            // blocks typed characters.
+            if ((!mblnEnabled && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.PageUp || e.KeyCode == Keys.PageDown || e.KeyCode == Keys.Home || e.KeyCode == Keys.End || e.KeyCode == Keys.Delete)))
                 e.Handled = true;
             else
                 base.OnKeyDown(e);
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            // When disabled, the wheel is swallowed too, so it cannot change the selection.
+            if (!mblnEnabled)
+            {
+                if (e is HandledMouseEventArgs)
+                    ((HandledMouseEventArgs)e).Handled = true;
+            }
+            else
+                base.OnMouseWheel(e);
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)

@@ -16,6 +16,7 @@ namespace GarlaTix.Tests
             public void Entrar() { OnEnter(EventArgs.Empty); }
             public void TomarFoco() { OnGotFocus(EventArgs.Empty); }
             public void PerderFoco() { OnLostFocus(EventArgs.Empty); }
+            public bool Rueda(int delta) { HandledMouseEventArgs e = new HandledMouseEventArgs(MouseButtons.None, 0, 0, 0, delta); OnMouseWheel(e); return e.Handled; }
         }
 
         static readonly Color Deshabilitado = Color.FromArgb(223, 228, 244);
@@ -90,7 +91,7 @@ namespace GarlaTix.Tests
         }
 
         [Fact]
-        public void OnlyUpDownDeleteAndTypingAreBlockedAndOnlyWhileDisabled()
+        public void SelectionKeysWheelAndTypingAreBlockedOnlyWhileDisabled()
         {
             ComboBoxPrueba cb = new ComboBoxPrueba();
             cb.Enabled = false;
@@ -99,6 +100,13 @@ namespace GarlaTix.Tests
             Assert.True(cb.Tecla(Keys.Delete));
             Assert.True(cb.Caracter('a'));
             Assert.False(cb.Tecla(Keys.Tab));
+            cb.Items.AddRange(new object[] { "Uno", "Dos", "Tres" });
+            cb.SelectedIndex = 1;
+            foreach (Keys k in new[] { Keys.PageUp, Keys.PageDown, Keys.Home, Keys.End })
+                Assert.True(cb.Tecla(k));
+            Assert.True(cb.Rueda(-120));
+            Assert.True(cb.Rueda(120));
+            Assert.Equal(1, cb.SelectedIndex);
             cb.Enabled = true;
             Assert.False(cb.Tecla(Keys.Delete));
             Assert.False(cb.Caracter('a'));
