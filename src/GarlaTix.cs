@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using System.Runtime.CompilerServices;
 
 namespace GarlaTix
 {
@@ -160,7 +159,7 @@ namespace GarlaTix
                 {
                     base.BackColor = BackColorDisabled;
                     base.ForeColor = ForeColorDisabled;
-                    base.DropDownStyle = System.Windows.Forms.ComboBoxStyle.Simple;
+                    base.DropDownStyle = ComboBoxStyle.Simple;
                     // Switching to the Simple style can change the height, so it is fixed at 21 to
                     // keep the form layout.
                     Height = 21;
@@ -177,7 +176,7 @@ namespace GarlaTix
             // When disabled, Up, Down, Page Up, Page Down, Home, End and Delete are swallowed so the
             // selection cannot change or be cleared. Other keys still pass here, and OnKeyPress
             // blocks typed characters.
-            if ((!mblnEnabled && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.PageUp || e.KeyCode == Keys.PageDown || e.KeyCode == Keys.Home || e.KeyCode == Keys.End || e.KeyCode == Keys.Delete)))
+            if (!mblnEnabled && (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down || e.KeyCode == Keys.PageUp || e.KeyCode == Keys.PageDown || e.KeyCode == Keys.Home || e.KeyCode == Keys.End || e.KeyCode == Keys.Delete))
                 e.Handled = true;
             else
                 base.OnKeyDown(e);
@@ -188,8 +187,8 @@ namespace GarlaTix
             // When disabled, the wheel is swallowed too, so it cannot change the selection.
             if (!mblnEnabled)
             {
-                if (e is HandledMouseEventArgs)
-                    ((HandledMouseEventArgs)e).Handled = true;
+                if (e is HandledMouseEventArgs hme)
+                    hme.Handled = true;
             }
             else
                 base.OnMouseWheel(e);
@@ -207,27 +206,27 @@ namespace GarlaTix
         Color mclrForeColorOriginal;
         ComboBoxStyle mstyDropDownStyleOriginal;
 
-        private void CbEx_Enter(Object sender, EventArgs e)
+        private void CbEx_Enter(object sender, EventArgs e)
         {
             // The highlight is applied only in the emulated enabled state, so the read-only
             // colours stay in place.
-            if ((this.Enabled == true))
+            if (this.Enabled)
             {
                 this.BackColor = Color.FromArgb(255, 246, 216);
             }
         }
 
-        private void ComboBoxEx_GotFocus(Object sender, EventArgs e)
+        private void ComboBoxEx_GotFocus(object sender, EventArgs e)
         {
-            if ((this.Enabled == true))
+            if (this.Enabled)
             {
                 this.BackColor = Color.FromArgb(255, 246, 216);
             }
         }
 
-        private void CbEx_LostFocus(Object sender, EventArgs e)
+        private void CbEx_LostFocus(object sender, EventArgs e)
         {
-            if ((this.Enabled == true))
+            if (this.Enabled)
             {
                 // Resets to white, not to the captured original colour.
                 this.BackColor = Color.White;
