@@ -59,14 +59,14 @@ namespace GarlaTix
             CbNormal = 2
         }
 
-        private TipTexto _CbTipotexto;
+        private TipTexto _CbTipoTexto;
 
         public TipTexto CbTipoTexto
         {
-            get { return _CbTipotexto; }
+            get { return _CbTipoTexto; }
             set
             {
-                _CbTipotexto = value;
+                _CbTipoTexto = value;
                 AplicarLecturaVisible();
             }
         }
@@ -89,20 +89,20 @@ namespace GarlaTix
 
         //--------------------------------------------
 
-        private static ArrayList __ENCList = new ArrayList();
+        private static ArrayList mlstInstancias = new ArrayList();
 
         public ComboBoxEx()
         {
 
             GotFocus += ComboBoxEx_GotFocus;
-            LostFocus += CbEx_LostFocus;
-            Enter += CbEx_Enter;
+            LostFocus += ComboBoxEx_LostFocus;
+            Enter += ComboBoxEx_Enter;
             // The list holds weak references, so it does not keep a control alive, and the
             // references to collected controls are dropped before each new one is added.
-            for (int i = __ENCList.Count - 1; i >= 0; i--)
-                if (!((WeakReference)__ENCList[i]).IsAlive)
-                    __ENCList.RemoveAt(i);
-            __ENCList.Add(new WeakReference(this));
+            for (int i = mlstInstancias.Count - 1; i >= 0; i--)
+                if (!((WeakReference)mlstInstancias[i]).IsAlive)
+                    mlstInstancias.RemoveAt(i);
+            mlstInstancias.Add(new WeakReference(this));
 
             mblnEnabled = true;
             mclrBackColorDisabled = Color.FromArgb(223, 228, 244);
@@ -110,7 +110,7 @@ namespace GarlaTix
             mmnuEmpty = new ContextMenu();
             // The field is set first, and the property is then set again below so that
             // AplicarLecturaVisible runs and the first Enabled call captures the original colours.
-            _CbTipotexto = TipTexto.CbNormal;
+            _CbTipoTexto = TipTexto.CbNormal;
             this.Font = new Font("Tahoma", 8.0f, FontStyle.Bold, GraphicsUnit.Point);
             FlatStyle = FlatStyle.Flat;
             CbTipoTexto = TipTexto.CbNormal;
@@ -206,7 +206,7 @@ namespace GarlaTix
         Color mclrForeColorOriginal;
         ComboBoxStyle mstyDropDownStyleOriginal;
 
-        private void CbEx_Enter(object sender, EventArgs e)
+        private void ComboBoxEx_Enter(object sender, EventArgs e)
         {
             // The highlight is applied only in the emulated enabled state, so the read-only
             // colours stay in place.
@@ -224,7 +224,7 @@ namespace GarlaTix
             }
         }
 
-        private void CbEx_LostFocus(object sender, EventArgs e)
+        private void ComboBoxEx_LostFocus(object sender, EventArgs e)
         {
             if (this.Enabled)
             {
