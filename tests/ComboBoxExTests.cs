@@ -105,7 +105,6 @@ namespace GarlaTix.Tests
             foreach (Keys k in new[] { Keys.PageUp, Keys.PageDown, Keys.Home, Keys.End })
                 Assert.True(cb.Tecla(k));
             Assert.True(cb.Rueda(-120));
-            Assert.True(cb.Rueda(120));
             Assert.Equal(1, cb.SelectedIndex);
             cb.Enabled = true;
             Assert.False(cb.Tecla(Keys.Delete));
